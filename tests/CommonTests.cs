@@ -14,7 +14,7 @@ namespace Dravebex.Tests
     /// </summary>
     public class CommonTests : IDisposable
     {
-        private const string Filter = "文本文件|*.txt|所有文件|*.*";
+        private const string Filter = "Text|*.txt";
         private readonly string dir = Path.Combine(Path.GetTempPath(), "dravebex-" + Guid.NewGuid().ToString("N"));
 
         public CommonTests()
@@ -28,65 +28,33 @@ namespace Dravebex.Tests
         }
 
         [Fact]
-        public void GetOpenFilePath_ReturnsTheChosenFile()
+        public void GetOpenFilePath_ReturnsTheChosenFile_OrTheInitialDirectoryOnCancel()
         {
             File.WriteAllText(Path.Combine(dir, "a.txt"), "");
-            string path = Answer(() => Common.GetOpenFilePath(dir, Filter, 1), dialog =>
-            {
-                Controls<ComboBox>(dialog).ElementAt(1).Text = "a.txt";
-                Click(dialog, "Open");
-            });
-            Assert.Equal(Path.Combine(dir, "a.txt"), path);
-        }
-
-        [Fact]
-        public void GetOpenFilePath_Cancel_ReturnsTheInitialDirectory()
-        {
+            Assert.Equal(Path.Combine(dir, "a.txt"), Answer(() => Common.GetOpenFilePath(dir, Filter, 1), dialog => Type(dialog, "a.txt", "Open")));
             Assert.Equal(dir, Answer(() => Common.GetOpenFilePath(dir, Filter, 1), dialog => Click(dialog, "Cancel")));
         }
 
         [Fact]
-        public void GetSaveFilePath_ReturnsTheProposedOrTypedNameInTheInitialDirectory()
+        public void GetSaveFilePath_ReturnsTheProposedOrTypedNameInTheInitialDirectory_OrEmptyOnCancel()
         {
             Assert.Equal(Path.Combine(dir, "b.txt"), Answer(() => Common.GetSaveFilePath(dir, "b.txt", Filter, 1), dialog => Click(dialog, "Save")));
-            string typed = Answer(() => Common.GetSaveFilePath(dir, "b.txt", Filter, 1), dialog =>
-            {
-                Controls<ComboBox>(dialog).ElementAt(1).Text = "c.txt";
-                Click(dialog, "Save");
-            });
-            Assert.Equal(Path.Combine(dir, "c.txt"), typed);
-        }
-
-        [Fact]
-        public void GetSaveFilePath_Cancel_ReturnsEmpty()
-        {
+            Assert.Equal(Path.Combine(dir, "c.txt"), Answer(() => Common.GetSaveFilePath(dir, "b.txt", Filter, 1), dialog => Type(dialog, "c.txt", "Save")));
             Assert.Equal("", Answer(() => Common.GetSaveFilePath(dir, "b.txt", Filter, 1), dialog => Click(dialog, "Cancel")));
         }
 
         [Fact]
-        public void GetFolderPath_ReturnsTheChosenFolder_AndShowsTheDescription()
+        public void GetFolderPath_ShowsTheDescription_ReturnsTheChosenFolder_OrThePathPassedInOnCancel()
         {
             string sub = Directory.CreateDirectory(Path.Combine(dir, "sub")).FullName;
             string description = null;
-            string path = Answer(() => Common.GetFolderPath(dir, "请选择目录"), dialog =>
+            Assert.Equal(sub, Answer(() => Common.GetFolderPath(dir, "请选择目录"), dialog =>
             {
                 description = Controls<Label>(dialog).Single().Text;
-                Choose(dialog, sub);
-                Click(dialog, "OK");
-            });
-            Assert.Equal(sub, path);
-            Assert.Contains("请选择目录", description);
-        }
-
-        [Fact]
-        public void GetFolderPath_Cancel_ReturnsThePathPassedIn()
-        {
-            string sub = Directory.CreateDirectory(Path.Combine(dir, "sub")).FullName;
-            Assert.Equal(dir, Answer(() => Common.GetFolderPath(dir, ""), dialog =>
-            {
-                Choose(dialog, sub);
-                Click(dialog, "Cancel");
+                Choose(dialog, sub, "OK");
             }));
+            Assert.Contains("请选择目录", description);
+            Assert.Equal(dir, Answer(() => Common.GetFolderPath(dir, ""), dialog => Choose(dialog, sub, "Cancel")));
         }
 
         [Fact]
@@ -112,23 +80,23 @@ namespace Dravebex.Tests
         [Fact]
         public void WarningErrorAndInfo_ShowTheirMessageUnderTheGivenTitle()
         {
-            Assert.Equal("Warning|警告内容|标题", Box(() => Common.Dialog.Warning("警告内容", "标题"), "OK"));
-            Assert.Equal("Error|错误内容|标题", Box(() => Common.Dialog.Error("错误内容", "标题"), "OK"));
-            Assert.Equal("Information|信息内容|标题", Box(() => Common.Dialog.Info("信息内容", "标题"), "OK"));
+            Assert.Equal("Warning|msg|title", Box(() => Common.Dialog.Warning("msg", "title"), "OK"));
+            Assert.Equal("Error|msg|title", Box(() => Common.Dialog.Error("msg", "title"), "OK"));
+            Assert.Equal("Information|msg|title", Box(() => Common.Dialog.Info("msg", "title"), "OK"));
         }
 
         [Fact]
         public void OneArgumentForms_UseTheDefaultTitle_ThenTheCaptionSetOnAnyDialog()
         {
             Common.Dialog dialog = new Common.Dialog();
-            Assert.Equal("Warning|警告内容|系统提示", Box(() => Common.Dialog.Warning("警告内容"), "OK"));
+            Assert.Equal("Warning|msg|系统提示", Box(() => Common.Dialog.Warning("msg"), "OK"));
             try
             {
-                new Common.Dialog().Caption = "示例";
-                Assert.Equal("Warning|警告内容|示例", Box(() => Common.Dialog.Warning("警告内容"), "OK"));
-                Assert.Equal("Error|错误内容|示例", Box(() => Common.Dialog.Error("错误内容"), "OK"));
-                Assert.Equal("Information|信息内容|示例", Box(() => Common.Dialog.Info("信息内容"), "OK"));
-                Assert.Equal("Question|询问内容|示例", Box(() => Common.Dialog.Question("询问内容"), "Yes"));
+                new Common.Dialog().Caption = "Example";
+                Assert.Equal("Warning|msg|Example", Box(() => Common.Dialog.Warning("msg"), "OK"));
+                Assert.Equal("Error|msg|Example", Box(() => Common.Dialog.Error("msg"), "OK"));
+                Assert.Equal("Information|msg|Example", Box(() => Common.Dialog.Info("msg"), "OK"));
+                Assert.Equal("Question|msg|Example", Box(() => Common.Dialog.Question("msg"), "Yes"));
             }
             finally
             {
@@ -140,9 +108,9 @@ namespace Dravebex.Tests
         public void Question_ReturnsTheButtonClicked()
         {
             DialogResult result = DialogResult.None;
-            Assert.Equal("Question|继续吗？|标题", Box(() => result = Common.Dialog.Question("继续吗？", "标题"), "Yes"));
+            Assert.Equal("Question|msg|title", Box(() => result = Common.Dialog.Question("msg", "title"), "Yes"));
             Assert.Equal(DialogResult.Yes, result);
-            Box(() => result = Common.Dialog.Question("继续吗？", "标题"), "No");
+            Box(() => result = Common.Dialog.Question("msg", "title"), "No");
             Assert.Equal(DialogResult.No, result);
         }
 
@@ -215,9 +183,18 @@ namespace Dravebex.Tests
         }
 
         /// <summary>
-        /// 在目录树中从“My Computer”展开到 path 并选中它
+        /// 在文件对话框的“File name:”中输入 name，再点击按钮
         /// </summary>
-        private static void Choose(Form dialog, string path)
+        private static void Type(Form dialog, string name, string button)
+        {
+            Controls<ComboBox>(dialog).ElementAt(1).Text = name;
+            Click(dialog, button);
+        }
+
+        /// <summary>
+        /// 在目录树中从“My Computer”展开到 path，选中它，再点击按钮
+        /// </summary>
+        private static void Choose(Form dialog, string path, string button)
         {
             TreeView tree = Controls<TreeView>(dialog).Single();
             tree.Nodes[0].Expand();
@@ -231,6 +208,7 @@ namespace Dravebex.Tests
                 node = node.Nodes.Cast<TreeNode>().First(n => step.Equals(n.Tag));
             }
             tree.SelectedNode = node;
+            Click(dialog, button);
         }
     }
 }
