@@ -187,8 +187,8 @@ namespace Dravebex
             /// <param name="caption">窗体标题</param>
             public static void Info(string msg, string caption)
             {
-               // MessageBoxIcon.Asterisk shows the standard information icon.
-               System.Windows. Forms.MessageBox.Show(msg, caption, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
+                // MessageBoxIcon.Asterisk shows the standard information icon.
+                System.Windows.Forms.MessageBox.Show(msg, caption, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
             }
             #endregion
 
