@@ -65,7 +65,7 @@ namespace Dravebex
         /// <summary>
         /// 打开文件夹目录选择对话框
         /// </summary>
-        /// <param name="fpath">打开时默认显示的路径1</param>
+        /// <param name="fpath">打开时默认显示的路径</param>
         /// <param name="desc">提示信息</param>
         /// <returns>目录路径</returns>
         public static string GetFolderPath(string fpath,string desc)
