@@ -70,16 +70,16 @@ namespace Dravebex
         /// <returns>目录路径</returns>
         public static string GetFolderPath(string fpath,string desc)
         {
-            System.Windows.Forms.FolderBrowserDialog FolderBrowserDialog1 = new System.Windows.Forms.FolderBrowserDialog();
+            System.Windows.Forms.FolderBrowserDialog folderBrowserDialog1 = new System.Windows.Forms.FolderBrowserDialog();
             if (desc != "")
-                FolderBrowserDialog1.Description = "\r\n" + desc;
-            FolderBrowserDialog1.ShowNewFolderButton = true;
+                folderBrowserDialog1.Description = "\r\n" + desc;
+            folderBrowserDialog1.ShowNewFolderButton = true;
             // If the user cancels, fpath comes back unchanged, so the result equals the path
             // passed in.
-            FolderBrowserDialog1.SelectedPath = fpath;
-            if (FolderBrowserDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            folderBrowserDialog1.SelectedPath = fpath;
+            if (folderBrowserDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                fpath = FolderBrowserDialog1.SelectedPath;
+                fpath = folderBrowserDialog1.SelectedPath;
             }
             return fpath;
         }
